@@ -6,7 +6,7 @@ public class Intro : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		
+		GameObject.Find("GameProgress").GetComponent<GameProgress>().RunStartup();
 	}
 	
 	

@@ -1,0 +1,19 @@
+// Stands in for the ad service (UnityEngine.Advertisements): an ad is always ready, and showing one
+// writes a line.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public static class Advertisement
+    {
+        public static bool IsReady()
+        {
+            return true;
+        }
+
+        public static void Show()
+        {
+            Console.WriteLine("Advertisement: an ad is shown");
+        }
+    }
+}

@@ -1,0 +1,92 @@
+// Stands in for Unity's Social API (UnityEngine.Social and UnityEngine.SocialPlatforms): each call
+// is handed to Social.Active, by default a platform whose local user can't sign in.
+using System;
+
+namespace UnityEngine.SocialPlatforms
+{
+    public interface ILocalUser
+    {
+        bool authenticated { get; }
+        void Authenticate(Action<bool> callback);
+    }
+
+    public interface ISocialPlatform
+    {
+        ILocalUser localUser { get; }
+        void ReportProgress(string achievementID, double progress, Action<bool> callback);
+        void ReportScore(long score, string board, Action<bool> callback);
+        void ShowAchievementsUI();
+        void ShowLeaderboardUI();
+    }
+}
+
+namespace UnityEngine
+{
+    using UnityEngine.SocialPlatforms;
+
+    public static class Social
+    {
+        public static ISocialPlatform Active { get; set; } = new SignedOutPlatform();
+
+        public static ILocalUser localUser
+        {
+            get { return Active.localUser; }
+        }
+
+        public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
+        {
+            Active.ReportProgress(achievementID, progress, callback);
+        }
+
+        public static void ReportScore(long score, string board, Action<bool> callback)
+        {
+            Active.ReportScore(score, board, callback);
+        }
+
+        public static void ShowAchievementsUI()
+        {
+            Active.ShowAchievementsUI();
+        }
+
+        public static void ShowLeaderboardUI()
+        {
+            Active.ShowLeaderboardUI();
+        }
+
+        private class SignedOutPlatform : ISocialPlatform, ILocalUser
+        {
+            public ILocalUser localUser
+            {
+                get { return this; }
+            }
+
+            public bool authenticated
+            {
+                get { return false; }
+            }
+
+            public void Authenticate(Action<bool> callback)
+            {
+                callback(false);
+            }
+
+            public void ReportProgress(string achievementID, double progress, Action<bool> callback)
+            {
+                callback(false);
+            }
+
+            public void ReportScore(long score, string board, Action<bool> callback)
+            {
+                callback(false);
+            }
+
+            public void ShowAchievementsUI()
+            {
+            }
+
+            public void ShowLeaderboardUI()
+            {
+            }
+        }
+    }
+}
