@@ -58,13 +58,9 @@ public class FlowTests : Play
         Assert.Equal(new[] { true, true, false }, new[] { 1, 2, 3 }.Select(n => Find<Button>("Chapter" + n).interactable));
         Assert.Equal(new[] { 0f, 1f, 0f }, new[] { 1, 2, 3 }.Select(n => Find<Text>("Chapter" + n, "New").alpha));
 
-        Find<ChapterButton>("Chapter2").OpenChapter();
-        Host.Frame();
-        Assert.Equal("ChapterSelect", Host.SceneName);
+        Click(Find<ChapterButton>("Chapter2").OpenChapter, "ChapterSelect");
         Wait(0.2f);
-        Find<ChapterButton>("Chapter2").OpenChapter();
-        Host.Frame();
-        Assert.Equal("LevelSelect", Host.SceneName);
+        Click(Find<ChapterButton>("Chapter2").OpenChapter, "LevelSelect");
         Assert.Equal(2, PlayerPrefs.GetInt("CurrentChapter"));
         Assert.Contains("Sound: RollSound plays", Output);
     }
@@ -94,9 +90,7 @@ public class FlowTests : Play
         Assert.InRange(highest, 64.9f, 65.1f);
         Assert.InRange(lowest, 57.9f, 58.1f);
 
-        Find<LevelButton>("Level5").OpenLevel();
-        Host.Frame();
-        Assert.Equal("S02E05", Host.SceneName);
+        Click(Find<LevelButton>("Level5").OpenLevel, "S02E05");
         Assert.Equal(5, PlayerPrefs.GetInt("CurrentLevel"));
     }
 
@@ -106,9 +100,7 @@ public class FlowTests : Play
         void Expect(string from, Action act, string to)
         {
             Load(from);
-            act();
-            Host.Frame();
-            Assert.Equal(to, Host.SceneName);
+            Click(act, to);
         }
         Expect("Credits", () => Host.Press(false), "Start");
         Expect("ChapterComplete", () => Host.Press(false), "ChapterSelect");

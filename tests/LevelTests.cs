@@ -109,13 +109,9 @@ public class LevelTests : Play
         Host.Frame();
         Assert.Equal(("S01E03", 3), (Host.SceneName, gp.getCurrentLevel()));
         Load("LevelComplete");
-        Find<CompleteLevel>("CompleteLevel").replayCurrentLevel();
-        Host.Frame();
-        Assert.Equal("S01E03", Host.SceneName);
+        Click(Find<CompleteLevel>("CompleteLevel").replayCurrentLevel, "S01E03");
         Load("LevelComplete");
-        Find<CompleteLevel>("CompleteLevel").backToMainMenu();
-        Host.Frame();
-        Assert.Equal("LevelSelect", Host.SceneName);
+        Click(Find<CompleteLevel>("CompleteLevel").backToMainMenu, "LevelSelect");
     }
 
     [Fact]
@@ -208,26 +204,18 @@ public class LevelTests : Play
         PlayerPrefs.SetInt("CurrentChapter", 1);
         Load("LevelSelect");
         Wait(0.2f);
-        Find<LevelButton>("Level12").OpenLevel();
-        Host.Frame();
-        Assert.Equal("S01E12", Host.SceneName);
+        Click(Find<LevelButton>("Level12").OpenLevel, "S01E12");
 
         Screenshot.Instance.takeNow();
         PlayerPrefs.SetInt("CurrentLevel", 9);
         Load("GameOver");
-        Find<GameOver>("GameOver").replayCurrentLevel();
-        Host.Frame();
-        Assert.Equal("S01E09", Host.SceneName);
+        Click(Find<GameOver>("GameOver").replayCurrentLevel, "S01E09");
         Load("LevelComplete");
-        Find<CompleteLevel>("CompleteLevel").OpenNextLevel();
-        Host.Frame();
-        Assert.Equal("S01E10", Host.SceneName);
+        Click(Find<CompleteLevel>("CompleteLevel").OpenNextLevel, "S01E10");
 
         PlayerPrefs.SetInt("CurrentLevel", 12);
         Load("LevelComplete");
-        Find<CompleteLevel>("CompleteLevel").OpenNextLevel();
-        Host.Frame();
-        Assert.Equal("LevelComplete", Host.SceneName);
+        Click(Find<CompleteLevel>("CompleteLevel").OpenNextLevel, "LevelComplete");
         Assert.Contains("Scene 'S01E13' couldn't be loaded", Output);
     }
 

@@ -63,6 +63,14 @@ public abstract class Play
         Host.Frame();
     }
 
+    // A button or a script's call, then the frame in which its scene load takes effect.
+    protected static void Click(Action click, string scene)
+    {
+        click();
+        Host.Frame();
+        Assert.Equal(scene, Host.SceneName);
+    }
+
     protected static void Wait(float seconds)
     {
         for (int frame = 0; frame < Math.Round(seconds / Time.fixedDeltaTime); frame++)

@@ -96,12 +96,8 @@ public class ServiceTests : Play
         Assert.Contains("Google Play Games leaderboards: LEADERBOARD_", Output);
         Assert.Contains("Google Play Games achievements: ACHIEVEMENT_", Output);
 
-        menu.showCredits();
-        Host.Frame();
-        Assert.Equal("Credits", Host.SceneName);
+        Click(menu.showCredits, "Credits");
         Load("Options");
-        Find<OptionsMenu>("OptionsMenu").optionsDone();
-        Host.Frame();
-        Assert.Equal("Start", Host.SceneName);
+        Click(Find<OptionsMenu>("OptionsMenu").optionsDone, "Start");
     }
 }
