@@ -103,9 +103,11 @@ public class AudioManager: MonoBehaviour
 
     public void PlayMusic()
     {
-        // Volume is reset because a previous fade leaves it at 0.
+        // Volume is reset because a previous fade leaves it at 0, and the state too, as a fade in
+        // progress would stop the music again.
         if (getMusicEnabled())
         {
+            musicState = "play";
             music.volume = 0.6f;
             music.Play();
         }

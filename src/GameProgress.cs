@@ -34,9 +34,9 @@ public class GameProgress : MonoBehaviour
 
     private bool IsFirstTime()
     {
-        // Treated as a first run only while both level-one score keys are absent and read back
-        // their default of 10.
-        if (PlayerPrefs.GetInt("Score S01E01", 10) == 10 && PlayerPrefs.GetInt("EasyScore S01E01", 10) == 10)
+        // Treated as a first run only while both level-one score keys and the sound setting are
+        // absent and read back their default of 10.
+        if (PlayerPrefs.GetInt("Score S01E01", 10) == 10 && PlayerPrefs.GetInt("EasyScore S01E01", 10) == 10 && PlayerPrefs.GetInt("Sound", 10) == 10)
         {
             return true;
         }
@@ -122,6 +122,7 @@ public class GameProgress : MonoBehaviour
         {
             PlayerPrefs.SetInt("ChapterUnlocked " + (getCurrentChapter() + 1).ToString(), 1);
             PlayerPrefs.SetInt("NewChapter", 1);
+            #if (UNITY_ANDROID && GOOGLE_PLAY_GAMES)
             switch (getCurrentChapter() + 1)
             {
                 case 2:
@@ -131,6 +132,7 @@ public class GameProgress : MonoBehaviour
                         MyGooglePlayGames.Instance.UnlockAchievement("ACHIEVEMENT_CHAPTER_3_ID");
                     break;
             }
+            #endif
         }
     }
 
@@ -172,7 +174,9 @@ public class GameProgress : MonoBehaviour
         PlayerPrefs.SetInt("Unlocked " + nextLevel, 1);
         ChapterCheckAndUnlock();
         PlayerPrefs.Save();
+        #if (UNITY_ANDROID && GOOGLE_PLAY_GAMES)
         MyGooglePlayGames.Instance.PostToLeaderboard(getWholeGameScore(), "LEADERBOARD_TOTAL_SCORE_ID");
+        #endif
     }
 
     public int GetLockStatus(int levelID, int chapterID)
@@ -298,10 +302,12 @@ public class GameProgress : MonoBehaviour
     }
 
     public void incrementRollScore() {
-        // A missing count reads as 1, so the first call stores and posts 2.
-        int current = PlayerPrefs.GetInt("RollsCollected", 1);
+        // A missing count reads as 0, so the first call stores and posts 1.
+        int current = PlayerPrefs.GetInt("RollsCollected", 0);
         PlayerPrefs.SetInt("RollsCollected", current + 1);
+        #if (UNITY_ANDROID && GOOGLE_PLAY_GAMES)
         MyGooglePlayGames.Instance.PostToLeaderboard(current + 1, "LEADERBOARD_ROLLS_ID");
+        #endif
     } 
 
     public bool getUsingGPG()

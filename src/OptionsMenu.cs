@@ -31,7 +31,7 @@ public class OptionsMenu : MonoBehaviour {
 	private static bool sAutoAuthenticate = true;  // automatically attempt auth?
 	
 	public void GPGSignIn() {
-		if (sAutoAuthenticate) {
+		if (sAutoAuthenticate || !Social.localUser.authenticated) {
 			#if (UNITY_ANDROID && GOOGLE_PLAY_GAMES)
 				MyGooglePlayGames.Instance.Authenticate();
 			#endif

@@ -16,6 +16,6 @@ public class Wave : MonoBehaviour
         // Offset restarts at 0 on each scene load and grows with scrollSpeed per second.
         float offset = Time.timeSinceLevelLoad * scrollSpeed;
         // The property name must match the material's texture property.
-        rend.material.SetTextureOffset ("wave-front", new Vector2(offset, 0));
+        rend.material.SetTextureOffset ("_MainTex", new Vector2(offset, 0));
     }
 }

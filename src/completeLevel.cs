@@ -67,6 +67,7 @@ public class CompleteLevel : MonoBehaviour{
 			hideNewChapterAlert();
 		}
 		
+		#if (UNITY_ANDROID && GOOGLE_PLAY_GAMES)
 		// 3 is the highest score. Only the exact string "Hard" gives the hard achievement; every
 		// other difficulty value counts as easy.
 		if(Score==3){
@@ -117,6 +118,7 @@ public class CompleteLevel : MonoBehaviour{
 		if(gp.getWholeGameScore() >= 216){
 			MyGooglePlayGames.Instance.UnlockAchievement("ACHIEVEMENT_ID_COMPLETE_GAME");//CompleteGame
 		}
+		#endif
 	}
 	
 	/// <summary>

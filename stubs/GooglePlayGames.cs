@@ -1,5 +1,6 @@
 // Stands in for the Google Play Games sign-in service (GooglePlayGames), which can't be reached here:
-// signing in always succeeds, and what is reported is kept and written out instead of being sent.
+// signing in succeeds unless the host cancels it, and what is reported is kept and written out
+// instead of being sent.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,6 +29,8 @@ namespace GooglePlayGames
         public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
 
         private bool signedIn;
+        // Host side: the player cancels the next sign-in.
+        public bool cancelNextSignIn;
         public readonly List<string> achievements = new List<string>();
         public readonly Dictionary<string, List<long>> scores = new Dictionary<string, List<long>>();
 
@@ -63,8 +66,9 @@ namespace GooglePlayGames
 
         public void Authenticate(Action<bool> callback)
         {
-            signedIn = true;
-            callback(true);
+            signedIn = !cancelNextSignIn;
+            cancelNextSignIn = false;
+            callback(signedIn);
         }
 
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)

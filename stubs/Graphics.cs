@@ -36,9 +36,13 @@ namespace UnityEngine
     {
         public readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 
+        // The plain sprite material has one texture property, _MainTex; another name sets nothing.
         public void SetTextureOffset(string name, Vector2 value)
         {
-            offsets[name] = value;
+            if (name == "_MainTex")
+            {
+                offsets[name] = value;
+            }
         }
     }
 

@@ -33,8 +33,8 @@ public class LevelTests : Play
         gp.setDifficulty("Hard");
         gp.setCurrentChapter(1);
         gp.incrementRollScore();
-        Assert.Equal(2, PlayerPrefs.GetInt("RollsCollected"));
-        Assert.Equal(2, LastScore("LEADERBOARD_ROLLS_ID"));
+        Assert.Equal(1, PlayerPrefs.GetInt("RollsCollected"));
+        Assert.Equal(1, LastScore("LEADERBOARD_ROLLS_ID"));
 
         gp.SaveLevel(1, 1, 3, 12.5f);
         gp.SaveLevel(1, 1, 2, 10f);
@@ -239,7 +239,7 @@ public class LevelTests : Play
     {
         Load("S01E01");
         Wait(1f);
-        Vector2 offset = Find<SpriteRenderer>("Wave").material.offsets["wave-front"];
+        Vector2 offset = Find<SpriteRenderer>("Wave").material.offsets["_MainTex"];
         Assert.InRange(offset.x, 0.099f, 0.101f);
         Assert.Equal(0f, offset.y);
     }

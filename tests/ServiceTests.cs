@@ -86,6 +86,10 @@ public class ServiceTests : Play
         menu.toggleMusic();
         Assert.Equal(("Music on", true), (menu.musicButtonText.text, AudioManager.Instance.musicIsPlaying()));
 
+        PlayGamesPlatform.Instance.cancelNextSignIn = true;
+        menu.GPGSignIn();
+        Host.Frame();
+        Assert.Equal((true, "Sign in to Google Play"), (menu.gpgButton.enabled, menu.gpgSignInButtonText.text));
         menu.GPGSignIn();
         Host.Frame();
         Assert.Equal("Signed in to Google Play", menu.gpgSignInButtonText.text);
