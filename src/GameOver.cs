@@ -104,8 +104,7 @@ public class GameOver : MonoBehaviour {
 		// The integer Range excludes its maximum, so this gives 1 to Count. Keys must stay
 		// continuous from 1 or the lookup throws.
 		int gameOverID = UnityEngine.Random.Range(1,gameOverStrings.Count + 1);
-		string ourString = gameOverStrings[gameOverID];
-		return ourString;
+		return gameOverStrings[gameOverID];
 	}
 	
 	private string levelIDToString(){
